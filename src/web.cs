@@ -1,0 +1,42 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class web : MonoBehaviour
+{
+    public static web This;
+
+    public string LoginURL; //Login API
+
+    private void Awake()
+    {
+        This = this;
+    }
+
+    public IEnumerator Login(string username, string password)
+    {
+        WWWForm form = new WWWForm();
+
+        form.AddField("loginUser", username);
+        form.AddField("loginPass", password);
+
+        using (UnityWebRequest www = UnityWebRequest.Post(LoginURL, form))
+        {
+            yield return www.SendWebRequest();
+
+            Debug.Log(www.downloadHandler.text);
+
+            int webnumber1 = int.Parse(www.downloadHandler.text);
+
+            if (webnumber1 == 102 || webnumber1 == 101)
+            {
+                main.instance.login.Error.text = "Invalid Username or password";
+            }
+            else if (webnumber1 == 0) //Success
+            {
+                main.instance.login.gameObject.SetActive(false); //Closeview
+                main.instance.SuccessfullyIn.SetActive(true); //Openview
+            }
+        }
+    }
+}
