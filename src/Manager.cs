@@ -405,7 +405,7 @@ public class Manager : MonoBehaviour
             errorrr3 = string.Empty;
         }
 
-        if (Reguser.text != string.Empty && RegName.text != string.Empty && Regpass.text != string.Empty && Regpass.text.Length >= 8)
+        if (Reguser.text != string.Empty && RegName.text != string.Empty && Regpass.text != string.Empty && Regpass.text.Length >= 8 && Tgender != string.Empty && RegNum.text.Length >= 11)
         {
             StartCoroutine(Registerr());
         }
@@ -440,7 +440,7 @@ public class Manager : MonoBehaviour
 
         RegisterStatus = www.text;
 
-        int webnumber1 = int.Parse(RegisterStatus);
+        int webnumber1 = int.TryParse(RegisterStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
         if (webnumber1 == 1 || webnumber1 == 101) //Error
         {
@@ -536,11 +536,15 @@ public class Manager : MonoBehaviour
 
             //Parse LoginStatus to int, 0 means there is no error while the web is trying
             //to fetch the data
-            int webnumber1 = int.Parse(LoginStatus);
+            int webnumber1 = int.TryParse(LoginStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
             if (webnumber1 == 102 || webnumber1 == 101)
             {
                 errormessage.text = "Invalid Username or password";
+            }
+            else if (webnumber1 == 1) //Error
+            {
+                errormessage.text = "Error Failed Please Try again";
             }
             else if (webnumber1 == 0) //Success
             {
@@ -612,7 +616,7 @@ public class Manager : MonoBehaviour
 
         AddStudentStatus = www.text;
 
-        int webnumber1 = int.Parse(AddStudentStatus);
+        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
         {
@@ -707,7 +711,7 @@ public class Manager : MonoBehaviour
         Debug.Log(www.text);
 
 
-        int webnumber1 = int.Parse(AddStudentStatus);
+        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
@@ -721,9 +725,10 @@ public class Manager : MonoBehaviour
             db = Activeclass.ToString() + "_" + ActiveStudentScript.slot.ToString() + ".txt";
 
             //DELETING DATA THEN REFRESHING
-            ActiveStudentScript._refresh();
+            ActiveStudentScript.refresh();
             ActiveStudentScript.Sname.text = string.Empty;
             ES2.Delete(db);
+            ES2.Delete("Attendance" + db); //Attendance counts of the slot go with the student
             ActiveStudentScript.studentData();
             StudentInfo.SetActive(false);
             deletepopup.SetActive(false);
@@ -755,7 +760,7 @@ public class Manager : MonoBehaviour
 
         StartClassStatus = www.text;
 
-        int webnumber1 = int.Parse(StartClassStatus);
+        int webnumber1 = int.TryParse(StartClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
         {
@@ -801,7 +806,7 @@ public class Manager : MonoBehaviour
         EndClassStatus = www.text;
         Debug.Log(www.text);
 
-        int webnumber1 = int.Parse(EndClassStatus);
+        int webnumber1 = int.TryParse(EndClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
@@ -881,7 +886,7 @@ public class Manager : MonoBehaviour
 
         AddStudentStatus = www.text;
 
-        int webnumber1 = int.Parse(AddStudentStatus);
+        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
@@ -918,7 +923,7 @@ public class Manager : MonoBehaviour
     //Show popup to reconfirm input data
     public void SavePopup()
     {
-        if(SName.text == string.Empty && gender == string.Empty && GName.text == string.Empty && GNum.text == string.Empty)
+        if(SName.text == string.Empty || gender == string.Empty || GName.text == string.Empty || GNum.text == string.Empty)
         {
             errorcredential.text = "Fill up crediantial to proceed";
         }
@@ -931,7 +936,7 @@ public class Manager : MonoBehaviour
     //Edit students data
     public void editSavePopup()
     {
-        if (SName.text == string.Empty && gender == string.Empty && GName.text == string.Empty && GNum.text == string.Empty)
+        if (SName.text == string.Empty || gender == string.Empty || GName.text == string.Empty || GNum.text == string.Empty)
         {
             errorcredential.text = "Fill up crediantial to proceed";
         }

@@ -134,7 +134,7 @@ public class Student : MonoBehaviour
 
         Status = www.text;
 
-        int webnumber1 = int.Parse(Status);
+        int webnumber1 = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
         {
@@ -182,7 +182,7 @@ public class Student : MonoBehaviour
 
         Status = www.text;
 
-        int webnumber1 = int.Parse(Status);
+        int webnumber1 = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
 
         if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
         {

@@ -26,11 +26,15 @@ public class web : MonoBehaviour
 
             Debug.Log(www.downloadHandler.text);
 
-            int webnumber1 = int.Parse(www.downloadHandler.text);
+            int webnumber1 = int.TryParse(www.downloadHandler.text, out int parsed) ? parsed : 1; //No number (no answer): Error
 
             if (webnumber1 == 102 || webnumber1 == 101)
             {
                 main.instance.login.Error.text = "Invalid Username or password";
+            }
+            else if (webnumber1 == 1) //Error
+            {
+                main.instance.login.Error.text = "Error Failed Please Try again";
             }
             else if (webnumber1 == 0) //Success
             {

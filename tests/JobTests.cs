@@ -29,6 +29,8 @@ public class JobTests : IDisposable
 
     Manager manager => scene.manager;
 
+    void NetworkDown() => backend.StopAsync().Wait();
+
     void Restart() => scene = new Scene(backend.Urls.First() + "/unitybackend/", save);
 
     void Do(params string[] commands)
@@ -49,6 +51,9 @@ public class JobTests : IDisposable
         Do("open-register", "register");
         Assert.Equal("*Incomplete Credential*\n*Use 8 characters or more for your password*\n*Invalid Phone number*", manager.errormessage1.text);
         Assert.Equal("", manager.RegisterStatus);
+        Do("type Reguser ana", "type RegName Ana Cruz", "type Regpass secret123", "type RegNum 09171234567", "register"); // no gender
+        Do("type RegNum 0917", "tfemale", "register");
+        Assert.Equal("", manager.RegisterStatus);
 
         Register();
         Assert.True(manager.Login.activeSelf);
@@ -57,6 +62,10 @@ public class JobTests : IDisposable
 
         Register();
         Assert.Equal("Username is already exist", manager.errormessage1.text);
+
+        NetworkDown();
+        Register();
+        Assert.Equal("Error Failed Please Try again", manager.errormessage1.text);
     }
 
     [Fact]
@@ -87,6 +96,11 @@ public class JobTests : IDisposable
         Do("type PasswordIput secret123", "loginnow");
         Assert.True(scene.main.SuccessfullyIn.activeSelf);
         Assert.False(scene.login.gameObject.activeSelf);
+
+        NetworkDown();
+        Do("type Logpass secret123", "login", "loginnow");
+        Assert.Equal("Error Failed Please Try again", manager.errormessage.text);
+        Assert.Equal("Error Failed Please Try again", scene.login.Error.text);
     }
 
     [Fact]
@@ -128,6 +142,11 @@ public class JobTests : IDisposable
         Assert.True(manager.studentList[0].gameObject.activeSelf);
         Assert.Equal("Ben Reyes", manager.studentList[0].Sname.text);
         Assert.Equal("Grade 7 - Rizal", manager.studentList[0].Classname.text);
+
+        NetworkDown();
+        AddStudent("S-2", "Carla Diaz");
+        Assert.True(manager.AddstudentErrormessage.activeSelf);
+        Assert.Equal("", manager.studentList[1].Sname.text);
     }
 
     [Fact]
@@ -147,6 +166,11 @@ public class JobTests : IDisposable
         Do("student 0");
         Assert.Equal("S-1", manager.StudentID.text);
         Assert.Equal("Benjamin Reyes", manager.SName.text);
+
+        NetworkDown();
+        Do("edit", "type SName Ben", "edit-save", "confirm-edit");
+        Assert.True(manager.AddstudentErrormessage.activeSelf);
+        Assert.Equal("Benjamin Reyes", manager.studentList[0].Sname.text);
     }
 
     [Fact]
@@ -155,9 +179,16 @@ public class JobTests : IDisposable
         Register();
         OpenClass();
         AddStudent("S-1", "Ben Reyes");
-        Do("student 0", "delete", "confirm-delete");
+        Do("start", "present 0", "student 0", "delete", "confirm-delete");
         Assert.False(manager.studentList[0].gameObject.activeSelf);
         Assert.False(File.Exists(Path.Combine(save, "1_0.txt")));
+
+        AddStudent("S-2", "Carla Diaz"); // the same slot
+        Assert.Equal(0, manager.studentList[0].Pnum);
+        NetworkDown();
+        Do("student 0", "delete", "confirm-delete");
+        Assert.True(manager.AddstudentErrormessage.activeSelf);
+        Assert.True(File.Exists(Path.Combine(save, "1_0.txt")));
     }
 
     [Fact]
@@ -182,6 +213,15 @@ public class JobTests : IDisposable
         Do("class 1", "start", "present 0");
         Assert.Equal(1, manager.studentList[0].Pnum);
         Assert.True(manager.AttendanceErrormessage.activeSelf);
+
+        NetworkDown();
+        foreach (var command in new[] { "start", "end", "present 0", "absent 0" })
+        {
+            manager.AttendanceErrormessage.SetActive(false); // the popup closed
+            Do(command);
+            Assert.True(manager.AttendanceErrormessage.activeSelf, command);
+        }
+        Assert.Equal((1, 0), (manager.studentList[0].Pnum, manager.studentList[0].Anum));
     }
 
     [Fact]
