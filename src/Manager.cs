@@ -440,20 +440,20 @@ public class Manager : MonoBehaviour
 
         RegisterStatus = www.text;
 
-        int webnumber1 = int.TryParse(RegisterStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(RegisterStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-        if (webnumber1 == 1 || webnumber1 == 101) //Error
+        if (webnumber == 1 || webnumber == 101) //Error
         {
             Debug.Log("Error Failed");
             errormessage1.text = "Error Failed Please Try again";
 
         }
-        else if (webnumber1 == 2) //Username already taken
+        else if (webnumber == 2) //Username already taken
         {
             Debug.Log("already taken");
             errormessage1.text = "Username is already exist";
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             Debug.Log("Success");
             Nameeee = RegName.text;
@@ -536,17 +536,17 @@ public class Manager : MonoBehaviour
 
             //Parse LoginStatus to int, 0 means there is no error while the web is trying
             //to fetch the data
-            int webnumber1 = int.TryParse(LoginStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+            int webnumber = int.TryParse(LoginStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-            if (webnumber1 == 102 || webnumber1 == 101)
+            if (webnumber == 102 || webnumber == 101)
             {
                 errormessage.text = "Invalid Username or password";
             }
-            else if (webnumber1 == 1) //Error
+            else if (webnumber == 1) //Error
             {
                 errormessage.text = "Error Failed Please Try again";
             }
-            else if (webnumber1 == 0) //Success
+            else if (webnumber == 0) //Success
             {
                 Logpass.text = string.Empty; //Clear Input Field
                 errormessage.text = string.Empty; //Clear Error message
@@ -616,14 +616,14 @@ public class Manager : MonoBehaviour
 
         AddStudentStatus = www.text;
 
-        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed");
             AddstudentErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             Debug.Log("Success");
             db = Activeclass.ToString() + "_" + ActiveStudentScript.slot.ToString() + ".txt";
@@ -711,15 +711,15 @@ public class Manager : MonoBehaviour
         Debug.Log(www.text);
 
 
-        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed");
             AddstudentErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         { 
             Debug.Log("Success");
             db = Activeclass.ToString() + "_" + ActiveStudentScript.slot.ToString() + ".txt";
@@ -760,14 +760,14 @@ public class Manager : MonoBehaviour
 
         StartClassStatus = www.text;
 
-        int webnumber1 = int.TryParse(StartClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(StartClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed");
             AttendanceErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             Debug.Log("Success");
             startclass.SetActive(false);
@@ -806,15 +806,15 @@ public class Manager : MonoBehaviour
         EndClassStatus = www.text;
         Debug.Log(www.text);
 
-        int webnumber1 = int.TryParse(EndClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(EndClassStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed");
             AttendanceErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             endclass.SetActive(false);
         }
@@ -886,15 +886,15 @@ public class Manager : MonoBehaviour
 
         AddStudentStatus = www.text;
 
-        int webnumber1 = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(AddStudentStatus, out int parsed) ? parsed : 1; //No number (no answer): Error
 
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed");
             AddstudentErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             Debug.Log("Success");
             db = Activeclass.ToString() + "_" + ActiveStudentScript.slot.ToString() + ".txt";

@@ -134,14 +134,14 @@ public class Student : MonoBehaviour
 
         Status = www.text;
 
-        int webnumber1 = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed Please Try Again");
             Manager.This.AttendanceErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         {
             Debug.Log("Success");
             Pnum++;
@@ -182,14 +182,14 @@ public class Student : MonoBehaviour
 
         Status = www.text;
 
-        int webnumber1 = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
+        int webnumber = int.TryParse(Status, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-        if (webnumber1 == 1 || webnumber1 == 101 || webnumber1 == 2)
+        if (webnumber == 1 || webnumber == 101 || webnumber == 2)
         {
             Debug.Log("Error Failed Please Try Again");
             Manager.This.AttendanceErrormessage.SetActive(true);
         }
-        else if (webnumber1 == 0) //Success
+        else if (webnumber == 0) //Success
         { 
             Debug.Log("Success");
             Anum++;

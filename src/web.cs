@@ -26,17 +26,17 @@ public class web : MonoBehaviour
 
             Debug.Log(www.downloadHandler.text);
 
-            int webnumber1 = int.TryParse(www.downloadHandler.text, out int parsed) ? parsed : 1; //No number (no answer): Error
+            int webnumber = int.TryParse(www.downloadHandler.text, out int parsed) ? parsed : 1; //No number (no answer): Error
 
-            if (webnumber1 == 102 || webnumber1 == 101)
+            if (webnumber == 102 || webnumber == 101)
             {
                 main.instance.login.Error.text = "Invalid Username or password";
             }
-            else if (webnumber1 == 1) //Error
+            else if (webnumber == 1) //Error
             {
                 main.instance.login.Error.text = "Error Failed Please Try again";
             }
-            else if (webnumber1 == 0) //Success
+            else if (webnumber == 0) //Success
             {
                 main.instance.login.gameObject.SetActive(false); //Closeview
                 main.instance.SuccessfullyIn.SetActive(true); //Openview
