@@ -571,12 +571,12 @@ public class Manager : MonoBehaviour
     //Adding students to the list
     public void AddStudent()
     {
-        int AddToArrayList = 150;
+        int studentHeight = 150;
         count++;
 
         if (count >= 0)
         {
-            addheight += AddToArrayList;
+            addheight += studentHeight;
             content.sizeDelta = new Vector2(content.sizeDelta.x, addheight);
         }
     }
