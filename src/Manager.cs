@@ -977,22 +977,22 @@ public class Manager : MonoBehaviour
             text = "Attendance Monitoring: Ang iyong password ay \"" + password + "\".";
         }
 
-        string castMsg;
+        string toastMsg;
         try
         {
             AndroidJavaClass smsManagerClass = new AndroidJavaClass("android.telephony.SmsManager");
             AndroidJavaObject smsManager = smsManagerClass.CallStatic<AndroidJavaObject>("getDefault");
             smsManager.Call("sendTextMessage", phone, null, text, null, null);
-            castMsg = "Message sent successfully.";
+            toastMsg = "Message sent successfully.";
         }
         catch (Exception e)
         {
             Debug.Log("Error : " + e.StackTrace.ToString());
-            castMsg = "Error has been Occurred. Fail to send message.";
+            toastMsg = "Error has been Occurred. Fail to send message.";
         }
-        AndroidJavaClass Dialog = new AndroidJavaClass("android.widget.Toast");
-        AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", castMsg);
-        AndroidJavaObject toast = Dialog.CallStatic<AndroidJavaObject>("makeText", context, javaString, Dialog.GetStatic<int>("LENGTH_SHORT"));
+        AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
+        AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastMsg);
+        AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText", context, javaString, toastClass.GetStatic<int>("LENGTH_SHORT"));
         toast.Call("show");
 
 
