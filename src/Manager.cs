@@ -987,7 +987,7 @@ public class Manager : MonoBehaviour
         }
         catch (Exception e)
         {
-            Debug.Log("Error : " + e.StackTrace.ToString());
+            Debug.Log("Error : " + e.StackTrace);
             toastMsg = "Error has been Occurred. Fail to send message.";
         }
         AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
