@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, through the example's scene and buttons, on stubs/backend in this process.
+// One test for each of the app's jobs, through the example's scene and buttons, on stubs/backend in this process.
 using System;
 using System.IO;
 using System.Linq;
